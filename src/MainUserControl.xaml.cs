@@ -514,9 +514,9 @@ namespace InterstellarWar
             //Now look for noun.
             if (noun_str != string.Empty)
             {
-                // The whole rest of the line is the noun, truncated to four letters. "RED BUTTON"
-                // therefore becomes RED, and later words are dropped.
-                checkWord = noun_str;
+                // The first word of the rest of the line is the noun, truncated to four letters.
+                // "RED BUTTON" therefore becomes RED, and later words are dropped.
+                checkWord = noun_str.Split(' ')[0];
                 if (checkWord.Length > 4)
                     checkWord = checkWord.Substring(0, 4);
                 checkWord = checkWord.ToUpper();
@@ -1058,10 +1058,8 @@ namespace InterstellarWar
                 return;
             } else if (noun == NounType.PLAS || noun == NounType.BAG)
             {
-                // 18 and above covers the bag being carried (26) as well as rooms 18 through 25.
-                // With this test the description also shows when the bag lies in any of those
-                // rooms.
-                if (ob[39].room != cp && ob[39].room < 18 &&//The real bag isn't here.
+                // Shows when the bag is here, carried (26) or the player is inside it (7 or 8).
+                if (ob[39].room != cp && ob[39].room != 26 &&//The real bag isn't here.
                     ob[7].room == 0 && ob[8].room == 0)//The bag isn't here.
                 {
                     szActionDescription = szActionDescription + "You don't see it here.\n";
@@ -1719,11 +1717,10 @@ namespace InterstellarWar
          */
         void verb_make(NounType noun)
         {
-            // A value of 18 or more means carried (26) or in rooms 18 through 25, which includes
-            // the oven (25). Both silicon and crystals must pass. The chip then appears in the
+            // Both silicon and crystals must be here or carried (26). The chip then appears in the
             // current room, not in the inventory.
-            if ((ob[28].room != cp && ob[28].room < 18) ||//No silicon here or in inventory.
-                (ob[29].room != cp && ob[29].room < 18))//No transistor crystals here or in inventory.
+            if ((ob[28].room != cp && ob[28].room != 26) ||//No silicon here or in inventory.
+                (ob[29].room != cp && ob[29].room != 26))//No transistor crystals here or in inventory.
             {
                 szActionDescription = szActionDescription + "You can't do that ... yet!\n";
                 return;
@@ -1754,10 +1751,8 @@ namespace InterstellarWar
 
             if (noun == NounType.BOTT)
             {
-                // ob[33].room < 18 rejects the bottle when it lies in a room below 18, which
-                // covers the rooms of the planet surface. Carried (26) or in the ship rooms
-                // passes.
-                if (ob[33].room < 18 ||//Don't have the magnetic bottle with field already hold of antimatter.
+                // The reverse-charged bottle must be carried (26) or here.
+                if ((ob[33].room != 26 && ob[33].room != cp) ||//Don't have the magnetic bottle with field already hold of antimatter.
                    ob[48].room != cp)//The drive box isn't here.
                 {
                     szActionDescription = szActionDescription + "You can't do that ... yet!\n";
@@ -2004,6 +1999,7 @@ namespace InterstellarWar
                     }
                     catch (Exception e)
                     {
+                        saveFile.Close();
                         szActionDescription = szActionDescription + "Error reading \""
                             + filename + "\":\n" + e.Message + "\n";
                         adventure_over();
