@@ -246,7 +246,7 @@ namespace InterstellarWar
         {
             int t;
             bool flag;
-            string[] trial = { "North", "South", "East", "West", "Up", "Down" };
+            string[] directionNames = { "North", "South", "East", "West", "Up", "Down" };
 
             // ob[39].room == 0 means the player is inside the bag. The sealed bag (7) or open bag
             // (8), plus the valve control (15), follow cp so they appear in every room the player
@@ -314,7 +314,7 @@ namespace InterstellarWar
                         szRoomDescription += "\n\nObvious exits:";
                         flag = true;
                     }
-                    szRoomDescription = szRoomDescription + " " + trial[t];
+                    szRoomDescription = szRoomDescription + " " + directionNames[t];
                 }
             }
 
