@@ -828,7 +828,7 @@ namespace InterstellarWar
                 verb_inventory();
                 return;
             }
-            if ((int)noun >= (int)NounType.NORT && (int)noun <= (int)NounType.UP)//Direction Nouns
+            if (noun >= NounType.NORT && noun <= NounType.UP)//Direction Nouns
             {
                 szActionDescription = szActionDescription + "I don't get it.\n";
                 return;
@@ -859,7 +859,7 @@ namespace InterstellarWar
 
             // Only nouns from BUCK through BAG in NounType order can be taken. Reordering the enum
             // changes what can be picked up.
-            if ((int)noun < (int)NounType.BUCK || (int)noun > (int)NounType.BAG)
+            if (noun < NounType.BUCK || noun > NounType.BAG)
             {
                 szActionDescription = szActionDescription + "It's beyond your power to do that.\n";
                 return;
@@ -954,7 +954,7 @@ namespace InterstellarWar
                 verb_what();
                 return;
             }
-            if ((int)noun >= (int)NounType.NORT && (int)noun <= (int)NounType.UP)//Direction Nouns
+            if (noun >= NounType.NORT && noun <= NounType.UP)//Direction Nouns
             {
                 szActionDescription = szActionDescription + "I don't get it.\n";
                 return;
@@ -1403,7 +1403,7 @@ namespace InterstellarWar
                 case NounType.WEST:
                 case NounType.UP:
                 case NounType.DOWN: //Try to face the specified direction.
-                    move_dir((int)noun - (int)NounType.NORT);
+                    move_dir(noun - NounType.NORT);
                     break;
                 case NounType.OUT:
                     // The GO OUT rejection applies only when the open bag is not here. GET OUT and
@@ -1743,7 +1743,7 @@ namespace InterstellarWar
                 return;
             }
             // Only IC, CHIP and BOTT lie in this NounType range. This depends on the enum order.
-            if ((int)noun < (int)NounType.IC || (int)noun > (int)NounType.BOTT)
+            if (noun < NounType.IC || noun > NounType.BOTT)
             {
                 szActionDescription = szActionDescription + "It's beyond your power to do that.\n";
                 return;
