@@ -146,7 +146,7 @@ namespace InterstellarWar
         void initialize_game()
         {
             //Build list of the rooms in the game.  Designate the exits for all possible directions.
-            place[] rooms = { new place("", 0, 0, 0, 0, 0, 0),//One-based array.
+            p = new place[] { new place("", 0, 0, 0, 0, 0, 0),//One-based array.
                        new place("You are in a jungle full of dead foliage",0,0,0,0,0,0),//1
                        new place("You are at the top of a dead fern tree",0,0,0,0,0,1),
                        new place("You are in a desert wasteland",8,0,0,0,0,0),
@@ -174,11 +174,9 @@ namespace InterstellarWar
                        new place("You are in a plastic computer room",0,0,0,0,17,0),//24
                        new place("You are in the vacuum oven",0,0,0,18,0,0)
                      };
-            //Copy list of the rooms to our place[] p array.
-            p = rooms;
 
             //Build list of objects in the game.  Designate the initial location of each object.
-            adventure_object[] theItems = { new adventure_object("",0),//One based array
+            ob = new adventure_object[] { new adventure_object("",0),//One based array
                                   new adventure_object("Dead fern tree",1), //1
                                   new adventure_object("Vine attached to tree",2),
                                   new adventure_object("Big pile of rocks",3),
@@ -229,8 +227,6 @@ namespace InterstellarWar
                                   new adventure_object("Empty drive box",19),
                                   new adventure_object("Drive box loaded with antimatter",0) //49
                                 };
-            //Copy list of objects to our adventure_object[] ob array.
-            ob = theItems;
 
             //Start the player in the jungle.
             cp = 1;
